@@ -1,0 +1,7 @@
+public interface OnLevelFailureActionListener
+{
+    /// <summary>
+    /// Restart is the only action this listener exposes.
+    /// </summary>
+    public void onRestartClicked();
+}

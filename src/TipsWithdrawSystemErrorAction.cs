@@ -1,0 +1,44 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// This tip is shown for withdraw code 41. showDialog1 must run before _tipsDialog is used. Both
+/// buttons just close it.
+/// </summary>
+public class TipsWithdrawSystemErrorAction: TipsAction
+{
+    
+    public TipsWithdrawSystemErrorAction(GameObject prefbTipsDialog):base(prefbTipsDialog)
+    {
+    }
+    
+
+    public void showDialog(GameObject gameObject)
+    {
+        
+        showDialog1(gameObject);
+        _tipsDialog.showSystemError();
+        Player.getPlayer().sendEvent(Event.Alert_NameID_Inconsistent);
+    }
+    
+
+    public override void onCloseClicked()
+    {
+        dismissDialog();
+    }
+    public override void onOkClicked()
+    {
+        dismissDialog();
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
