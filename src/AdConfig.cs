@@ -1,17 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Per-build TaurusX ad unit identifiers; one implementation is chosen per platform or channel.
-/// </summary>
-public interface IAdConfig{
-    string getTaurusXAppId();
-    string getTaurusXBannerAdId();
-    string getTaurusXFullscreenAdId();
-    string getTaurusXRewardedAdId();
-    string getTaurusXSplashAdId();
-}
-
-/// <summary>
 /// Android identifiers for one distribution channel; the strings go unchanged to the TaurusX SDK.
 /// </summary>
 public class AndoidWebeyeOnlyToutiaoConfig: IAdConfig

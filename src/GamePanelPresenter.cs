@@ -10,6 +10,9 @@ public interface GamePanelPresenter
 
     void setBestInTheWorldCount(int bestInTheWorldCount);
 
+    /// <summary>
+    /// Takes a count, so one call can report several dismissed cells at once.
+    /// </summary>
     void onGameCellDismissed(int count);
 
     void onClickedErrorCell();

@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Collections.Generic;
+using UnityEngine;
 
 public interface SplashView
 {
@@ -11,4 +13,5 @@ public interface SplashView
    public void onFetchedGameLevelDataResult(bool isSuccess, int errorCode, GameData gameData, bool fromnet);
    public void onFetchedDailyRedbagsResult(bool isSuccess, int errorCode, List<RB> redbags);
    public void onFetchedStageRedbagsResult(bool isSuccess, int errorCode, List<RB> redbags);
+   public Coroutine StartCoroutine(IEnumerator routine);
 }

@@ -2,21 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-/// <summary>
-/// Data for one cash-out option; point is shown divided by 1000, so 300 displays as 0.3.
-/// </summary>
-public class WithdrawItemModel
-{
-    public string itemId;
-    public int numberId;  //ui used
-    public int point; //ui used
-    public bool flagNovice; //维度item是不是新手维度
-
-    public bool itemClickedSelected;
-
-    public bool canUse { get; set; } //是否可用
-}
-
 public class WithdrawItemWidget : MonoBehaviour
 {
     public bool canUse { get; set; } //是否可用

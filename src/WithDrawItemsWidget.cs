@@ -107,13 +107,3 @@ public class WithdrawItemsWidget : MonoBehaviour, OnSingleWithdrawItemClickListe
     {
     }
 }
-
-public interface OnSingleWithdrawItemClickListener
-{
-    void onWithdrawItemClicked(WithdrawItemModel withdrawItemModel);
-}
-
-public interface OnWithdrawItemClickListener
-{
-    void onWithdrawItemClicked(WithdrawItemModel withdrawItemModel);
-}

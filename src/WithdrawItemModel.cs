@@ -9,7 +9,10 @@ public class WithdrawItemModel
     public static string novice = "novice";
     public int point { get; set; }
     public string itemId { get; set; }
+    public int numberId;  //ui used
     public bool flagNovice { get; set; }
+
+    public bool itemClickedSelected;
 
     public bool canUse { get; set; }
 
