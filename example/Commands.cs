@@ -19,6 +19,11 @@ public static class Commands
             case "show":
                 return show();
             case "tap":
+                BaseDialog cover = Engine.sceneObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<BaseDialog>()).FirstOrDefault(d => d != null);
+                if (cover != null || find("WithdrawMainDialog", out _) != null)
+                {
+                    return "the board is covered by " + (cover != null ? cover.GetType().Name : "WithdrawMainDialog") + "\n";
+                }
                 GameCell cell = cells().FirstOrDefault(c => c.GetGameCellData().x == int.Parse(words[1]) && c.GetGameCellData().y == int.Parse(words[2]));
                 if (cell == null)
                 {

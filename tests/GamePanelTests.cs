@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 public class GamePanelTests
@@ -32,5 +33,48 @@ public class GamePanelTests
         Assert.Contains("score 20 False", view.calls);
         Assert.Contains("score 45 False", view.calls);
         Assert.Contains("logic 65", view.calls);
+    }
+
+    [Fact]
+    public void praiseFollowsTheGroupSizeAndTheTargetIsReportedOnce()
+    {
+        using TestGame game = new TestGame();
+        RecordingView view = new RecordingView();
+        GamePanelPresenterImpl presenter = new GamePanelPresenterImpl();
+        presenter.Attach(view);
+        presenter.setAmazingCount(6);
+        presenter.setBestInTheWorldCount(9);
+        GameLevelModel model = new GameLevelModel { targetScore = 700 };
+        presenter.setGameLevelModel(model);
+        presenter.onGameCellDismissed(5);
+        presenter.onGameCellDismissed(6);
+        presenter.onGameCellDismissed(9);
+        presenter.onGameCellDismissed(9);
+        Assert.Equal(new[] { "score 125 False", "amazing False", "best True", "best False" }, view.calls.FindAll(c => !c.StartsWith("progress") && !c.StartsWith("current") && !c.StartsWith("logic")));
+        presenter.onGameEnd();
+        Assert.Equal("success", view.calls[view.calls.Count - 1]);
+        model.currentScore = 699;
+        presenter.onGameEnd();
+        Assert.Equal("failure", view.calls[view.calls.Count - 1]);
+    }
+
+    [Fact]
+    public void theFloodFillTakesSameColouredNeighboursButNotDiagonals()
+    {
+        using TestGame game = new TestGame();
+        int[,] colours = { { 1, 1, 2 }, { 2, 1, 1 }, { 1, 2, 1 } };
+        List<GameCell> cells = new List<GameCell>();
+        for (int row = 0; row < 3; row++)
+        {
+            for (int column = 0; column < 3; column++)
+            {
+                GameCell cell = UnityEngine.Engine.prefab(new UnityEngine.GameObject("cell")).AddComponent<GameCell>();
+                cell.bindGameCellData(new GameCellData(row, column, colours[row, column]));
+                cells.Add(cell);
+            }
+        }
+        List<GameCell> group = new List<GameCell> { cells[0] };
+        GameCell.findSameSeries(GameCell.buildArray(cells, 3, 3), 3, 3, cells[0], group);
+        Assert.Equal(new[] { 0, 1, 4, 5, 8 }, group.ConvertAll(c => cells.IndexOf(c)).OrderBy(i => i).ToArray());
     }
 }
