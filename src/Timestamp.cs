@@ -26,7 +26,7 @@ public class Timestamp {
 
     private static System.DateTime createDateTime(long timeStamp) {
         System.DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
-        TimeSpan toNow = new TimeSpan(timeStamp);
+        TimeSpan toNow = TimeSpan.FromMilliseconds(timeStamp);
         return dtStart.Add(toNow);
     }
 }

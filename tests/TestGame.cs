@@ -18,6 +18,7 @@ public class TestGame : IDisposable
 
     public string dir;
     public GameServer server;
+    public StringWriter output = new StringWriter();
 
     public TestGame(Action<GameServer.Account> account = null, int seed = 1)
     {
@@ -43,6 +44,7 @@ public class TestGame : IDisposable
         TaurusXAds.testFailLoads = false;
         TaurusXAds.testCloseBeforeReward = false;
         UnityEngine.Random.InitState(seed);
+        Console.SetOut(output);
         server = Program.start(dir);
     }
 
@@ -97,6 +99,11 @@ public class TestGame : IDisposable
     public T find<T>() where T : Component
     {
         return Engine.sceneObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null);
+    }
+
+    public string log
+    {
+        get { return File.ReadAllText(Path.Combine(dir, "game.log")); }
     }
 
     public void Dispose()
