@@ -121,9 +121,10 @@ public static class Commands
             {
                 continue;
             }
-            if (gameObject.GetComponent<BaseDialog>() != null)
+            Component dialog = gameObject.components.FirstOrDefault(c => c is BaseDialog || c.GetType().Name.EndsWith("Dialog"));
+            if (dialog != null)
             {
-                screen.AppendLine("dialog: " + gameObject.GetComponent<BaseDialog>().GetType().Name);
+                screen.AppendLine("dialog: " + dialog.GetType().Name);
             }
             else if (gameObject.name.EndsWith("(Clone)") && gameObject.components.Count() == 1 && ((RectTransform)gameObject.transform).parent?.gameObject.name == "FightWindow")
             {
