@@ -14,9 +14,6 @@ namespace TaurusXAdSdk.Api
         public static bool testFailLoads;
         public static bool testCloseBeforeReward;
 
-        internal static string appId;
-        internal static Segment segment;
-
         public static void SetGdprConsent(bool consent)
         {
         }
@@ -27,22 +24,17 @@ namespace TaurusXAdSdk.Api
 
         public static void SetSegment(Segment value)
         {
-            segment = value;
         }
 
         public static void Init(string value)
         {
-            appId = value;
         }
     }
 
     public class Segment
     {
-        internal string channel;
-
         public void SetChannel(string value)
         {
-            channel = value;
         }
     }
 
@@ -268,24 +260,17 @@ namespace TaurusXAdSdk.Api
 
     public class NativeAdLayout
     {
-        internal string layout;
-        internal InteractiveArea interactiveArea;
-
         public NativeAdLayout(string layout)
         {
-            this.layout = layout;
         }
 
         public void SetInteractiveArea(InteractiveArea area)
         {
-            interactiveArea = area;
         }
     }
 
     public class InteractiveArea
     {
-        internal System.Collections.Generic.List<InteractiveView> views = new System.Collections.Generic.List<InteractiveView>();
-
         public static InteractiveArea Builder()
         {
             return new InteractiveArea();
@@ -293,46 +278,37 @@ namespace TaurusXAdSdk.Api
 
         public InteractiveArea AddBody()
         {
-            views.Add(InteractiveView.Body);
             return this;
         }
 
         public InteractiveArea AddCallToAction()
         {
-            views.Add(InteractiveView.CallToAction);
             return this;
         }
 
         public InteractiveArea AddCustomView()
         {
-            views.Add(InteractiveView.CustomView);
             return this;
         }
 
         public InteractiveArea AddTitle()
         {
-            views.Add(InteractiveView.Title);
             return this;
         }
     }
 
     public class MixViewAd : Ad
     {
-        private NativeAdLayout _layout;
-        private BannerAdSize _size;
-
         public MixViewAd(string adUnitId) : base(adUnitId)
         {
         }
 
         public void SetNativeAdLayout(NativeAdLayout layout)
         {
-            _layout = layout;
         }
 
         public void SetBannerAdSize(BannerAdSize size)
         {
-            _size = size;
         }
 
         public void SetPositionRelative(AdPosition position, int x, int y)

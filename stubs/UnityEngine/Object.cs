@@ -236,11 +236,6 @@ namespace UnityEngine
         {
             get { return _parent; }
         }
-
-        public IEnumerable<RectTransform> children
-        {
-            get { return _children; }
-        }
     }
 
     public class RectTransform : Transform
@@ -257,11 +252,7 @@ namespace UnityEngine
         internal int frame;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
 
@@ -271,7 +262,7 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal volatile bool _isDone;
 
