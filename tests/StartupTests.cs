@@ -30,6 +30,8 @@ public class StartupTests
         game.until(() => game.account.ads.Contains("fs "));
         game.untilShown("txtGuanka: 第1关");
         Assert.Null(game.account.secretData);
+        Assert.Contains("ad: splash", game.output.ToString());
+        Assert.Single(game.log.Split('\n'), line => line.Contains("Response Sucess.URL:") && line.Contains("/config?"));
     }
 
     [Theory]
