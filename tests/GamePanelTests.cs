@@ -18,16 +18,25 @@ public class GamePanelTests
         public void updateCurrentScore(int score) => calls.Add("current " + score);
     }
 
+    /// <summary>
+    /// The presenter as GamePanelController sets it up (6 cells amazing, 9 best in the world).
+    /// </summary>
+    private static GamePanelPresenterImpl presenter(RecordingView view, GameLevelModel model)
+    {
+        GamePanelPresenterImpl presenter = new GamePanelPresenterImpl();
+        presenter.Attach(view);
+        presenter.setAmazingCount(6);
+        presenter.setBestInTheWorldCount(9);
+        presenter.setGameLevelModel(model);
+        return presenter;
+    }
+
     [Fact]
     public void aClearedGroupScoresFiveThenTenMorePerCell()
     {
         using TestGame game = new TestGame();
         RecordingView view = new RecordingView();
-        GamePanelPresenterImpl presenter = new GamePanelPresenterImpl();
-        presenter.Attach(view);
-        presenter.setAmazingCount(6);
-        presenter.setBestInTheWorldCount(9);
-        presenter.setGameLevelModel(new GameLevelModel { targetScore = 1000 });
+        GamePanelPresenterImpl presenter = GamePanelTests.presenter(view, new GameLevelModel { targetScore = 1000 });
         presenter.onGameCellDismissed(2);
         presenter.onGameCellDismissed(3);
         Assert.Contains("score 20 False", view.calls);
@@ -40,12 +49,8 @@ public class GamePanelTests
     {
         using TestGame game = new TestGame();
         RecordingView view = new RecordingView();
-        GamePanelPresenterImpl presenter = new GamePanelPresenterImpl();
-        presenter.Attach(view);
-        presenter.setAmazingCount(6);
-        presenter.setBestInTheWorldCount(9);
         GameLevelModel model = new GameLevelModel { targetScore = 700 };
-        presenter.setGameLevelModel(model);
+        GamePanelPresenterImpl presenter = GamePanelTests.presenter(view, model);
         presenter.onGameCellDismissed(5);
         presenter.onGameCellDismissed(6);
         presenter.onGameCellDismissed(9);
