@@ -16,10 +16,10 @@ public class AndroidUtils
     {
         // Each helper looks up the current Unity activity and calls a method of that name on it;
         // the host activity must define every method used here.
-        var unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using var unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         if (unityClass != null)
         {
-            var unityContext = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
+            using var unityContext = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
             if (unityContext != null)
             {
                 unityContext.Call("showLongToast", message);
@@ -33,10 +33,10 @@ public class AndroidUtils
     /// <param name="message"></param>
     public static void showShortToast(string message)
     {
-        var unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using var unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         if (unityClass != null)
         {
-            var unityContext = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
+            using var unityContext = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
             if (unityContext != null)
             {
                 unityContext.Call("showShortToast", message);

@@ -20,7 +20,7 @@ public class DailyRedbagActionPresenterImpl : DailyRedbagActionPresenter
     {
         _view.showReceiveDailyBagLoading();
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest postReq =  HttpUtils.postReceiveDailyRedbag(deviceId,redbag.reId);
+        using UnityWebRequest postReq =  HttpUtils.postReceiveDailyRedbag(deviceId,redbag.reId);
         yield return postReq.SendWebRequest();
         HttpUtils.printHttpRequestInfo(postReq);
         if (_view != null)

@@ -51,7 +51,7 @@ public class Event
     public static string Withdrawal_Page_BindWechat_Click = "Withdrawal_Page_BindWechat_Click";
     /// <summary>
     /// Blocked or rejected cases: forbidden user, abnormal state, wrong time, name or ID mismatch,
-    /// fraud.
+    /// fraud, withdraw system error.
     /// </summary>
     public static string User_Forbid = "User_Forbid";
     public static string Alert_Abnormal_Show = "Alert_Abnormal_Show";
@@ -60,6 +60,7 @@ public class Event
     public static string Alert_Name_Inconsistent = "Alert_Name_Inconsistent";
     public static string Alert_NameID_Inconsistent = "Alert_NameID_Inconsistent";
     public static string Alert_Fraud_Show = "Alert_Fraud_Show";
+    public static string Alert_SystemError_Show = "Alert_SystemError_Show";
     
     /// <summary>
     /// Level result screens and the retry click.

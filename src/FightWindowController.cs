@@ -304,7 +304,7 @@ public class FightWindowController : BaseWindowController, FightWindowView,OnWit
     /// </summary>
     IEnumerator updateUserPortrait(string url)
     {
-        UnityWebRequest www = new UnityWebRequest(url);
+        using UnityWebRequest www = new UnityWebRequest(url);
         DownloadHandlerTexture texDl = new DownloadHandlerTexture(true);
         www.downloadHandler = texDl;
         // 发送请求并等待返回

@@ -18,7 +18,7 @@ public class GamepassRedbagActionPresenterImpl:GamepassRedbagActionPresenter
         _view.showReceiveGamePassRedbagLoading();
         string deviceId = Prefmanager.get().getDeviceId();
         
-        UnityWebRequest postReq =  HttpUtils.postReceivGamepassRedbag(deviceId,redbag.reId,withRewardedVideo);
+        using UnityWebRequest postReq =  HttpUtils.postReceivGamepassRedbag(deviceId,redbag.reId,withRewardedVideo);
         yield return postReq.SendWebRequest();
         HttpUtils.printHttpRequestInfo(postReq);
         if(_view != null)

@@ -253,17 +253,10 @@ public class GamepassRedbagTipsAction : OnGamepassRedbagTipsActionListener, OnRe
 		_fightWindowController.fetchStageRedbag(_nextLevel + 1);
 	}
 
-	/// <summary>
-	/// If the loader is still held, the video is shown again at reward time.
-	/// </summary>
 	public void onRewardedVideoRewared(RewardedVideoAdLoader loader)
 	{
 		log("onRewardedVideoRewared");
 		_isRewarded = true;
-		if (_rewardedVideoAdLoader != null)
-		{
-			_rewardedVideoAdLoader.ShowRewardedVideo();
-		}
 	}
 
 	public void onRewardedVideoDismissed(RewardedVideoAdLoader loader)

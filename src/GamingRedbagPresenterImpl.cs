@@ -30,7 +30,7 @@ public class GamingRedbagPresenterImpl : GamingRedbagPresenter
         _view.showReceiveGamingRedbagLoading();
         string deviceId = Prefmanager.get().getDeviceId();
         
-        UnityWebRequest postReq =  HttpUtils.postReceivGamingRedbag(deviceId,redbag.reId);
+        using UnityWebRequest postReq =  HttpUtils.postReceivGamingRedbag(deviceId,redbag.reId);
         yield return postReq.SendWebRequest();
         HttpUtils.printHttpRequestInfo(postReq);
         if(_view != null)
@@ -77,7 +77,7 @@ public class GamingRedbagPresenterImpl : GamingRedbagPresenter
         _view.showReceiveGamingRedbagLoading();
         string deviceId = Prefmanager.get().getDeviceId();
         
-        UnityWebRequest postReq =  HttpUtils.postReceivGamingRedbagWithVideo(deviceId,redbag.reId,true);
+        using UnityWebRequest postReq =  HttpUtils.postReceivGamingRedbagWithVideo(deviceId,redbag.reId,true);
         yield return postReq.SendWebRequest();
         HttpUtils.printHttpRequestInfo(postReq);
         if (_view != null)

@@ -301,7 +301,7 @@ public class HttpUtils {
         string datastr = "";
         if (data != null) {
             foreach (string key in data.Keys) {
-                datastr = datastr + "[key:" + key + ",value:" + (key == "secretData" ? "***" : data[key]) + "]";
+                datastr = datastr + "[key:" + key + ",value:" + (key == "secretData" || key == "idCard" || key == "name" ? "***" : data[key]) + "]";
                 form.AddField(key, data[key]);
             }
         }

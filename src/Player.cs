@@ -173,10 +173,10 @@ public class Player : MonoBehaviour
     /// </summary>
     public void showAndroidToast(string str)
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         if (jc != null)
         {
-            AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             if (jo != null)
             {
                 jo.Call("showLongToast", str);
@@ -200,7 +200,7 @@ public class Player : MonoBehaviour
     {
         string deviceId = Prefmanager.get().getDeviceId();
         string requestid = Guid.NewGuid().ToString();
-        UnityWebRequest httpRequest = HttpUtils.doRecordGE(deviceId, requestid, true, scene);
+        using UnityWebRequest httpRequest = HttpUtils.doRecordGE(deviceId, requestid, true, scene);
         yield return httpRequest.SendWebRequest();
 
         HttpUtils.printHttpRequestInfo(httpRequest);
@@ -220,7 +220,7 @@ public class Player : MonoBehaviour
     IEnumerator prepareRecordNativeAD(string clientRequestId, string scene)
     {
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest httpRequest = HttpUtils.doRecordNative(deviceId, clientRequestId, true, scene);
+        using UnityWebRequest httpRequest = HttpUtils.doRecordNative(deviceId, clientRequestId, true, scene);
         yield return httpRequest.SendWebRequest();
 
         HttpUtils.printHttpRequestInfo(httpRequest);
@@ -237,7 +237,7 @@ public class Player : MonoBehaviour
     IEnumerator prepareRecordOpenScreenAD(string clientRequestId)
     {
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest httpRequest = HttpUtils.doRecordFS(deviceId, clientRequestId, true);
+        using UnityWebRequest httpRequest = HttpUtils.doRecordFS(deviceId, clientRequestId, true);
         yield return httpRequest.SendWebRequest();
 
         HttpUtils.printHttpRequestInfo(httpRequest);

@@ -16,7 +16,7 @@ public class RedbagFetcher
     {
         string deviceId = Prefmanager.get().getDeviceId();
         string key = Guid.NewGuid().ToString();
-        UnityWebRequest postReq =  HttpUtils.getStageRedbags(deviceId,key,level);
+        using UnityWebRequest postReq =  HttpUtils.getStageRedbags(deviceId,key,level);
         yield return postReq.SendWebRequest();
         HttpUtils.printHttpRequestInfo(postReq);
         if (!postReq.isHttpError && !postReq.isNetworkError)

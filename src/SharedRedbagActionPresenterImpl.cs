@@ -20,7 +20,7 @@ public class SharedRedbagActionPresenterImpl : SharedRedbagActionPresenter
         // attached before this coroutine starts.
         _view.showReceiveSharedRedbagLoading();
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest http = HttpUtils.postReceivShareRedbag(deviceId, redbag.reId);
+        using UnityWebRequest http = HttpUtils.postReceivShareRedbag(deviceId, redbag.reId);
         yield return http.SendWebRequest();
         HttpUtils.printHttpRequestInfo(http);
         if (_view != null)

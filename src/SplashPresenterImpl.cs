@@ -69,7 +69,7 @@ public class SplashPresenterImpl : SplashPresenter
 
     private IEnumerator prepareGetGameLevelData()
     {
-        UnityWebRequest http = HttpUtils.getGameDataRequest();
+        using UnityWebRequest http = HttpUtils.getGameDataRequest();
         yield return http.SendWebRequest();
         HttpUtils.printHttpRequestInfo(http);
         // On failure, prefer the last saved level data, then the bundled config; only when both
@@ -119,7 +119,7 @@ public class SplashPresenterImpl : SplashPresenter
     {
         // Make sure a device id is stored before the first server call uses it.
         string deviceId = ensureDeviceId();
-        UnityWebRequest http = HttpUtils.getUserInfo(deviceId);
+        using UnityWebRequest http = HttpUtils.getUserInfo(deviceId);
         yield return http.SendWebRequest();
         HttpUtils.printHttpRequestInfo(http);
         if (http.isNetworkError || http.isHttpError)
@@ -191,7 +191,7 @@ public class SplashPresenterImpl : SplashPresenter
         string body = LitJson.JsonMapper.ToJson(secretKey);
         body = AESUtils.getSecretKey(body);
 
-        UnityWebRequest http = HttpUtils.postSecretKey(deviceId, body);
+        using UnityWebRequest http = HttpUtils.postSecretKey(deviceId, body);
         yield return http.SendWebRequest();
 
         HttpUtils.printHttpRequestInfo(http);
@@ -210,7 +210,7 @@ public class SplashPresenterImpl : SplashPresenter
                 //异常
                 if (_view != null)
                 {
-                    _view.onFetchedSecretKeyResult(false, response.code, null);
+                    _view.onFetchedSecretKeyResult(false, response.code, response.message);
                 }
             }
             else
@@ -239,7 +239,7 @@ public class SplashPresenterImpl : SplashPresenter
     IEnumerator prepareFetchDailyRedbag()
     {
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest http = HttpUtils.getDailyRedbags(deviceId, _clientRequestIdDailyRedbag);
+        using UnityWebRequest http = HttpUtils.getDailyRedbags(deviceId, _clientRequestIdDailyRedbag);
         yield return http.SendWebRequest();
         HttpUtils.printHttpRequestInfo(http);
         if (http.isHttpError || http.isNetworkError)
@@ -280,7 +280,7 @@ public class SplashPresenterImpl : SplashPresenter
         string deviceId = Prefmanager.get().getDeviceId();
         int level = Prefmanager.get().getLastLevel();
         // Asks for envelopes of the next level, one past the last level reached.
-        UnityWebRequest http = HttpUtils.getStageRedbags(deviceId, _clientRequestIdStageRedbag, ++level);
+        using UnityWebRequest http = HttpUtils.getStageRedbags(deviceId, _clientRequestIdStageRedbag, ++level);
         yield return http.SendWebRequest();
         HttpUtils.printHttpRequestInfo(http);
         if (http.isHttpError || http.isNetworkError)

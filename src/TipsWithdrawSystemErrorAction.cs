@@ -18,7 +18,7 @@ public class TipsWithdrawSystemErrorAction: TipsAction
         
         showDialog1(gameObject);
         _tipsDialog.showSystemError();
-        Player.getPlayer().sendEvent(Event.Alert_NameID_Inconsistent);
+        Player.getPlayer().sendEvent(Event.Alert_SystemError_Show);
     }
     
 

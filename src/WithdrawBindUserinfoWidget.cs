@@ -83,7 +83,7 @@ public class WithdrawBindUserinfoWidget:BaseDialog
         bool idEmtpy = TextUtils.isEmpty(_userId);
         // Submit rule: name non-empty, ID non-empty and agreement ticked.
         _canSubmit =!nameEmtpy && ! idEmtpy && _checked;
-        LogUtils.Log("_username:" + _username);
+        LogUtils.Log("_username:***");
         LogUtils.Log("Check Button State is " + _canSubmit + ",isNameEmpty:" + nameEmtpy + ",isUserIDEmpty:" + idEmtpy + ",Checked:" + _checked);
         if (_canSubmit)
         {
@@ -136,7 +136,7 @@ public class WithdrawBindUserinfoWidget:BaseDialog
     }
     public void onNameEndEdit(string value)
     {
-        LogUtils.Log("onNameEndEdit:"+value);
+        LogUtils.Log("onNameEndEdit");
         // Reads the field text rather than the callback value. State updates only when editing
         // ends, not on each keystroke.
         _username = inputFieldName.text;

@@ -242,12 +242,17 @@ OnWithdrawItemClickListener
         }
         else
         {
-            // A failed fetch retries at once with no limit or delay, so a server that keeps
-            // failing keeps this request looping.
-            _presenter.fetchWithItems();
+            // A failed fetch retries after a pause while the screen stays shown.
+            StartCoroutine(retryFetchWithItems());
         }
 
 
+    }
+
+    private IEnumerator retryFetchWithItems()
+    {
+        yield return new WaitForSeconds(2f);
+        _presenter.fetchWithItems();
     }
     public void onShareClicked(BaseEventData baseEventData)
     {

@@ -107,7 +107,7 @@ public class WithdrawMainPresenterImpl : WithdrawMainPresenter
         // during the request.
         _view.showLoading();
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest request = HttpUtils.postWithdrawApply(deviceId, withdrawItemModel.itemId);
+        using UnityWebRequest request = HttpUtils.postWithdrawApply(deviceId, withdrawItemModel.itemId);
         yield return request.SendWebRequest();
         HttpUtils.printHttpRequestInfo(request);
         // Loading is dismissed before the result is reported so result dialogs do not appear under
@@ -171,7 +171,7 @@ public class WithdrawMainPresenterImpl : WithdrawMainPresenter
     {
         _view.showLoading();
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest request = HttpUtils.getWithdrawItems(deviceId);
+        using UnityWebRequest request = HttpUtils.getWithdrawItems(deviceId);
 
         yield return request.SendWebRequest();
         HttpUtils.printHttpRequestInfo(request);
@@ -215,7 +215,7 @@ public class WithdrawMainPresenterImpl : WithdrawMainPresenter
     {
         _view.showLoading();
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest request = HttpUtils.postBindUserInfo(deviceId, id, name);
+        using UnityWebRequest request = HttpUtils.postBindUserInfo(deviceId, id, name);
         yield return request.SendWebRequest();
         HttpUtils.printHttpRequestInfo(request);
         if (_view != null)
@@ -266,7 +266,7 @@ public class WithdrawMainPresenterImpl : WithdrawMainPresenter
     {
         string deviceId = Prefmanager.get().getDeviceId();
 
-        UnityWebRequest request = HttpUtils.postBindWechat(deviceId, wechatCode);
+        using UnityWebRequest request = HttpUtils.postBindWechat(deviceId, wechatCode);
         yield return request.SendWebRequest();
         HttpUtils.printHttpRequestInfo(request);
         if (request.isHttpError || request.isNetworkError)
@@ -321,7 +321,7 @@ public class WithdrawMainPresenterImpl : WithdrawMainPresenter
     IEnumerator prepareFetchShareMessage()
     {
         string deviceId = Prefmanager.get().getDeviceId();
-        UnityWebRequest request = HttpUtils.getSharedRedbags(deviceId);
+        using UnityWebRequest request = HttpUtils.getSharedRedbags(deviceId);
         yield return request.SendWebRequest();
         HttpUtils.printHttpRequestInfo(request);
         if (request.isHttpError || request.isNetworkError)

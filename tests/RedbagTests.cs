@@ -88,6 +88,7 @@ public class RedbagTests
         Assert.True(output.IndexOf("ad: RewardedVideoAd") < output.IndexOf("sound: pause fightAudioClip"));
         Assert.True(output.LastIndexOf("sound: pause fightAudioClip") < output.LastIndexOf("sound: play fightAudioClip"));
         Assert.Contains("IPU_RewardVideo IPU{3}", game.log);
+        Assert.Single(game.log.Split('\n'), line => line.Contains("[ShowRewardedVideo]"));
         game.untilShown("第2关");
         game.until(() => game.account.packets.Any(p => p.stage == 2));
     }

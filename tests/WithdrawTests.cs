@@ -55,6 +55,8 @@ public class WithdrawTests
         game.untilShown("dialog: WithdrawBindUserinfoWidget");
         bindIdentity(game, "11010519491231002X");
         Assert.Contains("toast: 个人信息绑定成功", game.output.ToString());
+        Assert.DoesNotContain("11010519491231002X", game.log);
+        Assert.DoesNotContain("张三", game.log);
         Assert.DoesNotContain("WithdrawBindUserinfoWidget", game.show());
 
         game.run("click WithdrawMainDialog.onSubmitButtonClicked");
@@ -75,6 +77,20 @@ public class WithdrawTests
         game.untilShown("textSpecial: 已领取");
         game.run("click WithdrawMainDialog.onBackButtonClicked");
         Assert.DoesNotContain("WithdrawMainDialog", game.show());
+    }
+
+    [Fact]
+    public void aFailedItemFetchIsRetriedAfterAPause()
+    {
+        using TestGame game = withdrawScreen();
+        string itemsUrl = HttpUtils.HTTP_USER_WITHDRAW_ITEMS;
+        HttpUtils.HTTP_USER_WITHDRAW_ITEMS = "http://127.0.0.1:1/";
+        game.run("click WithdrawMainDialog.onBackButtonClicked");
+        game.run("click FightWindowController.onMoneyButtonClicked");
+        game.wait(1);
+        Assert.Single(game.log.Split('\n'), line => line.Contains("buildGetWebRequest URL:http://127.0.0.1:1/"));
+        HttpUtils.HTTP_USER_WITHDRAW_ITEMS = itemsUrl;
+        game.untilShown("txtWithdrawMoney: 可提现金额:0.5元");
     }
 
     [Fact]

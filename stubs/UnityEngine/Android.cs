@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         internal object _javaSide;
 
@@ -38,6 +38,13 @@ namespace UnityEngine
         {
             AndroidJavaClass.statics.TryGetValue(((AndroidJavaClass)this).className + "." + fieldName, out object value);
             return (T)value;
+        }
+
+        /// <summary>
+        /// No JNI reference is held here, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         private object invoke(string methodName, object[] args)

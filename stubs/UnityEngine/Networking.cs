@@ -52,7 +52,7 @@ namespace UnityEngine.Networking
     {
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -116,6 +116,11 @@ namespace UnityEngine.Networking
                 operation._isDone = true;
             });
             return operation;
+        }
+
+        public void Dispose()
+        {
+            _content?.Dispose();
         }
     }
 }
