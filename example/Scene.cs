@@ -84,7 +84,6 @@ public static class Scene
         GamePanelController panel = make("GamePanel", fightWindow).AddComponent<GamePanelController>();
         fight.gamePanel = panel.gameObject;
         panel.rectTransformSelf = sized(panel.gameObject, 1080, 1080);
-        panel.checkGameEndDelay = 0.3f;
         GameObject cell = make("GameCell");
         cell.AddComponent<Image>();
         GameCell gameCell = cell.AddComponent<GameCell>();

@@ -44,12 +44,12 @@ public class BannerAdLoader
 	}
 
 	/// <summary>
-	/// The listener is added on every request, so the same listener asked twice gets each callback
-	/// twice.
+	/// The same listener asked twice is kept once.
 	/// </summary>
 	public void RequestBanner(OnBannerAdLoaderListener listener)
 	{
 		log("RequestBanner");
+		_listeners.Remove(listener);
 		_listeners.Add(listener);
 		_bannerAd.SetAdSize(BannerAdSize.BANNER_300_250);
 		_bannerAd.SetPosition(BannerAdPosition.Bottom);

@@ -25,14 +25,19 @@ public class FullscreenAdLoader
     }
 
     /// <summary>
-    /// Each call adds the listener and subscribes the handlers again, so calling it twice on one
-    /// loader delivers every event twice to each listener, and the listener list never shrinks.
+    /// A reload on the same loader keeps one subscription of each handler and the listener once.
     /// </summary>
     public void LoadAd(OnFullScreenLoadListener listener)
     {
         log("LoadAd");
+        _onFullScreenLoadListeners.Remove(listener);
         _onFullScreenLoadListeners.Add(listener);
 
+        interstitialAd.OnAdLoaded -= HandleOnAdLoaded;
+        interstitialAd.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+        interstitialAd.OnAdShown -= HandleOnAdShown;
+        interstitialAd.OnAdClicked -= HandleOnAdClicked;
+        interstitialAd.OnAdClosed -= HandleOnAdClosed;
         interstitialAd.OnAdLoaded += HandleOnAdLoaded;
         interstitialAd.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         interstitialAd.OnAdShown += HandleOnAdShown;

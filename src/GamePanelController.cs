@@ -423,10 +423,6 @@ public class GamePanelController : MonoBehaviour, OnItemClickListener, GamePanel
             StartCoroutine(moveGameCellHorizentalDely(_aniMoveTime));
             StartCoroutine(resetIsProcessingFlag2FalseDelay(2 * _aniMoveTime));
             _presenter.onGameCellDismissed(gameCellDataSame.Count);
-
-            // Runs after checkGameEndDelay; with the default of 0 the check can come before the
-            // delayed left shift, but it only needs same-colour adjacency.
-            checkGameEnd();
         }
     }
 
@@ -443,6 +439,8 @@ public class GamePanelController : MonoBehaviour, OnItemClickListener, GamePanel
     {
         yield return new WaitForSeconds(sec);
         moveGameCellHorizental();
+        // The end check looks at the board once empty columns have closed up.
+        checkGameEnd();
     }
 
     private IEnumerator resetIsProcessingFlag2FalseDelay(float sec)

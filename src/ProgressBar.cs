@@ -50,7 +50,7 @@ public class ProgressBar : MonoBehaviour
         _progressTarget = progress;
         // The gap is cast to int, so widths below one pixel are lost. The snap at the end makes up
         // the difference.
-        int distance = (int)((_progressTarget-_progressCurrent) * rectTransformUIImageBG.sizeDelta.x);
+        int distance = (int)((_progressTarget-_progressCurrent) * (rectTransformUIImageBG.sizeDelta.x - 32));
         _sizeVel = new Vector2(distance/animTime,0);
         // The bar's full width is the background width minus 32. For example, a 432 background at
         // progress 0.5 gives 200.
@@ -66,9 +66,11 @@ public class ProgressBar : MonoBehaviour
     {
         texiao.SetActive(progress != 0);
         imageBGForGround.SetActive(progress != 0);
-        // This uses a 28 margin, while the animated path uses 32, so the two can end at slightly
-        // different widths.
-        rectTransformUIImageFG.sizeDelta = new Vector2((rectTransformUIImageBG.sizeDelta.x - 28) * progress, rectTransformUIImageFG.sizeDelta.y);
+        rectTransformUIImageFG.sizeDelta = new Vector2((rectTransformUIImageBG.sizeDelta.x - 32) * progress, rectTransformUIImageFG.sizeDelta.y);
+        // A running animation stops here, and the next one starts from this width.
+        _isMove = false;
+        _countTime = 0;
+        _progressCurrent = progress;
 
     }
 

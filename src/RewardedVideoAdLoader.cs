@@ -23,13 +23,22 @@ public class RewardedVideoAdLoader
     }
 
     /// <summary>
-    /// Each call adds the listener and subscribes all nine handlers again, so repeated calls on one
-    /// loader multiply every callback, including the reward.
+    /// A reload on the same loader keeps one subscription of each handler and the listener once.
     /// </summary>
     public void LoadRewardedVideo(OnRewardedVideoLoadListener listener)
     {
         log("LoadRewardedVideo");
+        _listeners.Remove(listener);
         _listeners.Add(listener);
+        rewardedVideoAd.OnAdLoaded -= HandleOnAdLoaded;
+        rewardedVideoAd.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+        rewardedVideoAd.OnAdShown -= HandleOnAdShown;
+        rewardedVideoAd.OnAdClicked -= HandleOnAdClicked;
+        rewardedVideoAd.OnAdClosed -= HandleOnAdClosed;
+        rewardedVideoAd.OnVideoStarted -= HandleOnVideoStarted;
+        rewardedVideoAd.OnVideoCompleted -= HandleOnVideoCompleted;
+        rewardedVideoAd.OnRewarded -= HandleOnRewarded;
+        rewardedVideoAd.OnRewardFailed -= HandleOnRewardFailed;
         rewardedVideoAd.OnAdLoaded += HandleOnAdLoaded;
         rewardedVideoAd.OnAdFailedToLoad += HandleOnAdFailedToLoad;
         rewardedVideoAd.OnAdShown += HandleOnAdShown;

@@ -8,13 +8,19 @@ public class FullScreenBeforeNextLevel : OnFullScreenLoadListener
     private bool _isLoading = false;
 
     /// <summary>
-    /// Each call builds a new loader, so a prepared ad is replaced, not reused.
+    /// Each call destroys the old loader and builds a new one, so a prepared ad is replaced, not
+    /// reused.
     /// </summary>
     public void Prepare()
     {
+        if (_Loader != null)
+        {
+            _Loader.destroy();
+        }
         _Loader = new FullscreenAdLoader();
         _Loader.InitAd();
         _Loader.LoadAd(this);
+        _isLoadSuccess = false;
         _isLoading = true;
     }
 
@@ -44,12 +50,12 @@ public class FullScreenBeforeNextLevel : OnFullScreenLoadListener
     }
 
     /// <summary>
-    /// The loader is destroyed but _isLoadSuccess stays true; Prepare must run again before the
-    /// next Show.
+    /// The loader is destroyed; Prepare must run again before the next Show.
     /// </summary>
     public void onFullscreenAdDismissed(FullscreenAdLoader loader)
     {
         _Loader.destroy();
+        _isLoadSuccess = false;
     }
 
     public void onFullscreenAdShowd(FullscreenAdLoader loader)

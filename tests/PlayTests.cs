@@ -114,6 +114,38 @@ public class PlayTests
     }
 
     [Fact]
+    public void aPairJoinedByTheLeftShiftKeepsTheLevelGoing()
+    {
+        using TestGame game = withBoard((column, row) => column == 5 ? 0 : stripes(column + 2, row));
+        game.run("tap 5 0");
+        game.wait(2);
+        Assert.Equal("YPYPYYPYP.", board(game)[0]);
+        Assert.DoesNotContain("LevelFailureWidget", game.show());
+    }
+
+    [Fact]
+    public void theProgressBarStartsFromAnInstantSetAndAnInstantSetStopsTheAnimation()
+    {
+        using TestGame game = new TestGame();
+        game.toGameScreen();
+        ProgressBar bar = game.find<ProgressBar>();
+        bar.setProgressWithoutAnimation(0.5f);
+        bar.setProgress(1);
+        float widest = 0;
+        for (int i = 0; i < 10; i++)
+        {
+            Engine.step(0.05f);
+            widest = Math.Max(widest, bar.rectTransformUIImageFG.sizeDelta.x);
+        }
+        Assert.Equal(400f, widest);
+        bar.setProgress(0.5f);
+        Engine.step(0.05f);
+        bar.setProgressWithoutAnimation(0);
+        game.wait(1);
+        Assert.Equal(0f, bar.rectTransformUIImageFG.sizeDelta.x);
+    }
+
+    [Fact]
     public void cellsAboveAClearedGroupDrop()
     {
         using TestGame game = withBoard((column, row) => column == 3 && row < 2 ? 0 : stripes(column, row));

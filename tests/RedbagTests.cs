@@ -193,6 +193,38 @@ public class RedbagTests
         Assert.Equal(110, point(game));
     }
 
+    private class CountingListener : OnFullScreenLoadListener
+    {
+        public int loaded;
+        public void onFullscreenLoaded(FullscreenAdLoader loader) => loaded++;
+        public void onFullscreenLoadFailure(FullscreenAdLoader loader, int errorCode) { }
+        public void onFullscreenAdShowd(FullscreenAdLoader loader) { }
+        public void onFullscreenAdDismissed(FullscreenAdLoader loader) { }
+        public void onFullscreenAdClicked(FullscreenAdLoader loader) { }
+    }
+
+    [Fact]
+    public void aReloadedInterstitialCallsItsListenerOnceAndAReprepareIsNotLoaded()
+    {
+        using TestGame game = new TestGame();
+        game.toGameScreen();
+        CountingListener listener = new CountingListener();
+        FullscreenAdLoader loader = new FullscreenAdLoader();
+        loader.InitAd();
+        loader.LoadAd(listener);
+        game.until(() => listener.loaded == 1);
+        loader.LoadAd(listener);
+        game.until(() => listener.loaded >= 2);
+        game.wait(0.5f);
+        Assert.Equal(2, listener.loaded);
+
+        FullScreenBeforeNextLevel beforeNextLevel = new FullScreenBeforeNextLevel();
+        beforeNextLevel.Prepare();
+        game.until(() => beforeNextLevel.IsLoaded());
+        beforeNextLevel.Prepare();
+        Assert.False(beforeNextLevel.IsLoaded());
+    }
+
     [Fact]
     public void adScenesKeepAReadyAdAndReloadAUsedOne()
     {
