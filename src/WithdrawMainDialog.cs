@@ -254,6 +254,7 @@ OnWithdrawItemClickListener
         yield return new WaitForSeconds(2f);
         _presenter.fetchWithItems();
     }
+
     public void onShareClicked(BaseEventData baseEventData)
     {
         LogUtils.Log("onShareClicked");
