@@ -71,7 +71,7 @@ public class FightWindowController : BaseWindowController, FightWindowView,OnWit
 
     private string _lastPortraitUrl;
 
-    private FullScreenBeforeNextLevel _FullScreenBeforeNextLevel;
+    private FullScreenBeforeNextLevel _fullScreenBeforeNextLevel;
 
     /// <summary>
     /// The presenter must exist before initView, because initView hands it to the game panel as its
@@ -461,9 +461,9 @@ public class FightWindowController : BaseWindowController, FightWindowView,OnWit
     private void checkShowFullScreenAd()
     {
         if (!DataManager.get().GetGameData().isVersionMatch() &&
-            _FullScreenBeforeNextLevel != null && _FullScreenBeforeNextLevel.IsLoaded())
+            _fullScreenBeforeNextLevel != null && _fullScreenBeforeNextLevel.IsLoaded())
         {
-            _FullScreenBeforeNextLevel.Show();
+            _fullScreenBeforeNextLevel.Show();
         }
     }
 
@@ -475,10 +475,10 @@ public class FightWindowController : BaseWindowController, FightWindowView,OnWit
     {
         if (!DataManager.get().GetGameData().isVersionMatch())
         {
-            if ( _FullScreenBeforeNextLevel == null || ! _FullScreenBeforeNextLevel.IsLoading())
+            if ( _fullScreenBeforeNextLevel == null || ! _fullScreenBeforeNextLevel.IsLoading())
             {
-                _FullScreenBeforeNextLevel = new FullScreenBeforeNextLevel();
-                _FullScreenBeforeNextLevel.Prepare();
+                _fullScreenBeforeNextLevel = new FullScreenBeforeNextLevel();
+                _fullScreenBeforeNextLevel.Prepare();
             }
         }
     }

@@ -3,7 +3,7 @@
 /// </summary>
 public class FullScreenBeforeNextLevel : OnFullScreenLoadListener
 {
-    private FullscreenAdLoader _Loader;
+    private FullscreenAdLoader _loader;
     private bool _isLoadSuccess = false;
     private bool _isLoading = false;
 
@@ -13,13 +13,13 @@ public class FullScreenBeforeNextLevel : OnFullScreenLoadListener
     /// </summary>
     public void Prepare()
     {
-        if (_Loader != null)
+        if (_loader != null)
         {
-            _Loader.destroy();
+            _loader.destroy();
         }
-        _Loader = new FullscreenAdLoader();
-        _Loader.InitAd();
-        _Loader.LoadAd(this);
+        _loader = new FullscreenAdLoader();
+        _loader.InitAd();
+        _loader.LoadAd(this);
         _isLoadSuccess = false;
         _isLoading = true;
     }
@@ -41,7 +41,7 @@ public class FullScreenBeforeNextLevel : OnFullScreenLoadListener
     {
         if (_isLoadSuccess)
         {
-            _Loader.ShowAd();
+            _loader.ShowAd();
         }
     }
 
@@ -54,7 +54,7 @@ public class FullScreenBeforeNextLevel : OnFullScreenLoadListener
     /// </summary>
     public void onFullscreenAdDismissed(FullscreenAdLoader loader)
     {
-        _Loader.destroy();
+        _loader.destroy();
         _isLoadSuccess = false;
     }
 

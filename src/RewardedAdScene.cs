@@ -8,7 +8,7 @@ public class RewardedAdScene : OnRewardedVideoLoadListener{
 
     private RewardedVideoAdLoader _rewardedVideoAdLoader;
     private bool _loadFlag;
-    private bool _usdedFlag;
+    private bool _usedFlag;
     private bool _loadingFlag;
 
     //---------prepare-----------
@@ -16,7 +16,7 @@ public class RewardedAdScene : OnRewardedVideoLoadListener{
     {
         // Reloads when nothing is loaded or the last video was already shown, so a ready, unshown
         // video is kept.
-        if (_loadFlag == false || _usdedFlag == true)
+        if (_loadFlag == false || _usedFlag == true)
         {
             destroy();
             _rewardedVideoAdLoader = new RewardedVideoAdLoader();
@@ -26,7 +26,7 @@ public class RewardedAdScene : OnRewardedVideoLoadListener{
             // overwritten.
             _loadFlag = false;
             _loadingFlag = true;
-            _usdedFlag = false;
+            _usedFlag = false;
         }
     }
 
@@ -55,7 +55,7 @@ public class RewardedAdScene : OnRewardedVideoLoadListener{
     //---------------判断已使用-------------
     public bool isUsed()
     {
-        return _usdedFlag;
+        return _usedFlag;
     }
 
 
@@ -89,7 +89,7 @@ public class RewardedAdScene : OnRewardedVideoLoadListener{
     {
         // Marks the video as consumed on show, not on reward, so an early close still forces a
         // reload.
-        _usdedFlag = true;
+        _usedFlag = true;
     }
 
     //-------------广告允许奖励回调--播放完整后奖励---------
@@ -105,7 +105,7 @@ public class RewardedAdScene : OnRewardedVideoLoadListener{
     //----------------广告关闭回调---------------
     public void onRewardedVideoDismissed(RewardedVideoAdLoader loader)
     {
-        // Frees the loader; the next prepare builds a new one because _usdedFlag is true.
+        // Frees the loader; the next prepare builds a new one because _usedFlag is true.
         destroy();
     }
 }
