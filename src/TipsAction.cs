@@ -14,13 +14,13 @@ public abstract class TipsAction : OnTipsDialogActionListener
         _prefbTipsDialog = prefbTipsDialog;
     }
 
-    protected void showDialog1(GameObject gameObject)
+    protected void showTipsDialog(GameObject gameObject)
     {
-        GameObject giftTipsGameobject = GameObject.Instantiate(_prefbTipsDialog);
+        GameObject tipsGameObject = GameObject.Instantiate(_prefbTipsDialog);
         // Each show makes a new instance; a second show without dismissing replaces the reference
         // and leaves the first dialog open.
-        _tipsDialog = giftTipsGameobject.GetComponent<TipsDialog>();
-        _tipsDialog.setOnWithdrawSuccessTipsWidgetActionListener(this);
+        _tipsDialog = tipsGameObject.GetComponent<TipsDialog>();
+        _tipsDialog.setOnTipsDialogActionListener(this);
         _tipsDialog.show(gameObject);
     }
 

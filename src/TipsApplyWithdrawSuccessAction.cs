@@ -28,7 +28,7 @@ public class TipsApplyWithdrawSuccessAction: TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showApplySuccess();
         Player.getPlayer().sendEvent(Event.Alert_Withdrawal_Success);
     }

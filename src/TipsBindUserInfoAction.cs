@@ -14,7 +14,7 @@ public class TipsBindUserInfoAction : TipsAction
     public void showDialog(GameObject gameObject)
     {
         LogUtils.Log("TipsBindUserInfoAction");
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showBindIdAndName();
     }
 

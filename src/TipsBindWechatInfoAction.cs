@@ -14,7 +14,7 @@ public class TipsBindWechatInfoAction : TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showBindWechat();
         Player.getPlayer().sendEvent(Event.Alert_BindWechat_Show);
     }

@@ -21,7 +21,7 @@ public class TipsDialog : BaseDialog
     /// </summary>
     private OnTipsDialogActionListener _listener;
 
-    public void setOnWithdrawSuccessTipsWidgetActionListener(OnTipsDialogActionListener listener)
+    public void setOnTipsDialogActionListener(OnTipsDialogActionListener listener)
     {
         this._listener = listener;
     }

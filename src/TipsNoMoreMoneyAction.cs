@@ -13,7 +13,7 @@ public class TipsNoMoreMoneyAction: TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showNomoreMoney();
         Player.getPlayer().sendEvent(Event.Alert_BalanceLow_Show);
     }

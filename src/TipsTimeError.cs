@@ -11,7 +11,7 @@ public class TipsTimeError : TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showTimeError();
         // The show event is sent after the dialog is built.
         Player.getPlayer().sendEvent(Event.Alert_WrongTime_Show);

@@ -11,7 +11,7 @@ public class TipsUserBlockAction : TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showUserBlocked();
         Player.getPlayer().sendEvent(Event.Alert_Abnormal_Show);
     }

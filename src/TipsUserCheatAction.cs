@@ -11,7 +11,7 @@ public class TipsUserCheatAction : TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showUserCheat();
         Player.getPlayer().sendEvent(Event.Alert_Fraud_Show);
     }

@@ -13,12 +13,12 @@ public class TipsUserIdAndNameNotMatchAction : TipsAction
     }
 
     /// <summary>
-    /// showDialog1 must run first, because it sets up the _tipsDialog used on the next line.
+    /// showTipsDialog must run first, because it sets up the _tipsDialog used on the next line.
     /// </summary>
     public void showDialog(GameObject gameObject)
     {
         
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showUserIDAndNameError();
         Player.getPlayer().sendEvent(Event.Alert_NameID_Inconsistent);
     }

@@ -13,7 +13,7 @@ public class TipsUserWechatErrorAction:TipsAction
 
     public void showDialog(GameObject gameObject)
     {
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showWechatInfoError();
         Player.getPlayer().sendEvent(Event.Alert_Name_Inconsistent);
     }

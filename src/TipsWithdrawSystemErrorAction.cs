@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// This tip is shown for withdraw code 41. showDialog1 must run before _tipsDialog is used. Both
+/// This tip is shown for withdraw code 41. showTipsDialog must run before _tipsDialog is used. Both
 /// buttons just close it.
 /// </summary>
 public class TipsWithdrawSystemErrorAction: TipsAction
@@ -16,7 +16,7 @@ public class TipsWithdrawSystemErrorAction: TipsAction
     public void showDialog(GameObject gameObject)
     {
         
-        showDialog1(gameObject);
+        showTipsDialog(gameObject);
         _tipsDialog.showSystemError();
         Player.getPlayer().sendEvent(Event.Alert_SystemError_Show);
     }
