@@ -298,9 +298,8 @@ public class FightWindowController : BaseWindowController, FightWindowView,OnWit
     }
 
     /// <summary>
-    /// The sprite covers the whole downloaded texture with its pivot at the centre. The 100x100
-    /// texture made below is replaced at once. On error the old sprite stays and _lastPortraitUrl
-    /// is not changed, so the next update tries again.
+    /// The sprite covers the whole downloaded texture with its pivot at the centre. On error the old
+    /// sprite stays and _lastPortraitUrl is not changed, so the next update tries again.
     /// </summary>
     IEnumerator updateUserPortrait(string url)
     {
@@ -309,13 +308,10 @@ public class FightWindowController : BaseWindowController, FightWindowView,OnWit
         www.downloadHandler = texDl;
         // 发送请求并等待返回
         yield return www.SendWebRequest();
-        int width = 100;
-        int height = 100;
         //检测错误
         if (!www.isHttpError && !www.isNetworkError)
         {
-            Texture2D myTexture = new Texture2D(width, height);
-            myTexture = texDl.texture;
+            Texture2D myTexture = texDl.texture;
             Sprite newSprite = Sprite.Create(myTexture, new Rect(0,0,myTexture.width,myTexture.height), new Vector2(0.5f,0.5f));
             imgPortrait.sprite = newSprite;
             _lastPortraitUrl = url;

@@ -223,9 +223,8 @@ public class GamepassRedbagTipsAction : OnGamepassRedbagTipsActionListener, OnRe
 	{
 		log("onFullscreenAdShowd");
 		Player.getPlayer().sendEvent(Event.PassGame_AdInterstitial_Show);
-		// The pre-increment records last level + 1, e.g. last level 4 gives "Stage:5".
-		int num = Prefmanager.get().getLastLevel();
-		Player.getPlayer().recordFullscreenAD("Stage:" + ++num);
+		// Records last level + 1, e.g. last level 4 gives "Stage:5".
+		Player.getPlayer().recordFullscreenAD("Stage:" + (Prefmanager.get().getLastLevel() + 1));
 	}
 
 	public void onFullscreenAdDismissed(FullscreenAdLoader loader)

@@ -27,7 +27,6 @@ public class WXShareListener : AndroidJavaProxy
 
     public void onWechatShareSuccess()
     {
-        WithdrawMainDialog dialog = ((WithdrawMainDialog)_view);
         LogUtils.Log("onWechatShareSuccess!!!");
 
         if (_view != null)
